@@ -629,6 +629,36 @@ namespace MyKManager
 		}
 
 		/// <summary>
+		/// read the received records and decode each whole one
+		/// </summary>
+		/// <param name="sender"></param>
+		/// <param name="e"></param>
+		private void timerCAN_Tick(object sender, System.EventArgs e)
+		{
+			byte[] byteArrayRecord = new byte[65536];
+			UInt32 numOfBytes = 0;
+			m_MykLib.MyK_CAN_RxMessage(ref numOfBytes, byteArrayRecord);
+			for (int i = 0; i < numOfBytes; i++)
+			{
+				acqList.Add(byteArrayRecord[i]);
+			}
+			// a record is 18 bytes; a record that can't be decoded is counted and skipped
+			while (acqList.Count >= 18)
+			{
+				acqListArray = (byte[])acqList.GetRange(0, 18).ToArray(typeof(byte));
+				acqList.RemoveRange(0, 18);
+				try
+				{
+					DecodeRecordCan(acqListArray);
+				}
+				catch
+				{
+					m_numGenericErrors++;
+				}
+			}
+		}
+
+		/// <summary>
 		/// clear row log
 		/// </summary>
 		/// <param name="sender"></param>
@@ -756,11 +786,12 @@ namespace MyKManager
 			// init variables
 			string sValue = textAddress.Text;
 			UInt16 iAddress;
-			// TryParse leaves iAddress at 0 for bad text. The subindex conversion below can throw
-			// while the box is being edited, for example when it is empty.
+			// TryParse leaves iAddress and iSubIndex at 0 for bad text, for example while a box is
+			// being edited and empty.
 			UInt16.TryParse(sValue, System.Globalization.NumberStyles.HexNumber, null,out iAddress);
 			sValue = textBoxSubIndex.Text;
-			byte iSubIndex = System.Convert.ToByte(sValue,16);
+			byte iSubIndex;
+			Byte.TryParse(sValue, System.Globalization.NumberStyles.HexNumber, null, out iSubIndex);
 
 			int localQuotient = 0;
 			int localRemainder = 0;
@@ -926,6 +957,23 @@ namespace MyKManager
 			lblRows.Text = m_numRow.ToString();
 		}
 
+		// node filters: the combo index is the node + 1 (0 = ALL)
+		private void comboSource_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			m_SourceNode = comboSource.SelectedIndex;
+			dataGridViewLog.Rows.Clear();
+			m_numRow = 0;
+			lblRows.Text = m_numRow.ToString();
+		}
+
+		private void comboDest_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			m_DestNode = comboDest.SelectedIndex;
+			dataGridViewLog.Rows.Clear();
+			m_numRow = 0;
+			lblRows.Text = m_numRow.ToString();
+		}
+
 		// ------------------------------------
 		// AREA PER GESTIONE APPOSITA
 		// ------------------------------------
@@ -980,9 +1028,8 @@ namespace MyKManager
 				sw = new StreamWriter(strFilename, true);
 				DateTime now = DateTime.Now;
 				string column1 = now.Day.ToString("00") + "/" + now.Month.ToString("00") + "/" + now.Year.ToString("0000") + " ";
-				// Seconds are not zero-padded, so for example 9 seconds is written as "9", not
-				// "09".
-				column1 = column1 + now.Hour.ToString("00") + ":" + now.Minute.ToString("00") + ":" + now.Second.ToString() + "." + now.Millisecond.ToString("000") + "     ";
+				// Seconds are zero-padded like the minutes, for example 9 seconds is written as "09".
+				column1 = column1 + now.Hour.ToString("00") + ":" + now.Minute.ToString("00") + ":" + now.Second.ToString("00") + "." + now.Millisecond.ToString("000") + "     ";
 				sw.WriteLine(column1 + strRow);
 			}
 			finally
@@ -1005,7 +1052,7 @@ namespace MyKManager
 				sw = new StreamWriter(strFilename, true);
 				DateTime now = DateTime.Now;
 				string column1 = now.Day.ToString("00") + "/" + now.Month.ToString("00") + "/" + now.Year.ToString("0000") + " ";
-				column1 = column1 + now.Hour.ToString("00") + ":" + now.Minute.ToString("00") + ":" + now.Second.ToString() + "." + now.Millisecond.ToString("000") + "     ";
+				column1 = column1 + now.Hour.ToString("00") + ":" + now.Minute.ToString("00") + ":" + now.Second.ToString("00") + "." + now.Millisecond.ToString("000") + "     ";
 				sw.WriteLine(column1 + strRow);
 			}
 			finally
@@ -1054,7 +1101,7 @@ namespace MyKManager
 		{
 			DateTime now = DateTime.Now;
 			string column1 = now.Day.ToString("00") + "/" + now.Month.ToString("00") + "/" + now.Year.ToString("0000") + " ";
-			column1 = column1 + now.Hour.ToString("00") + ":" + now.Minute.ToString("00") + ":" + now.Second.ToString() + "." + now.Millisecond.ToString("000") + "     ";
+			column1 = column1 + now.Hour.ToString("00") + ":" + now.Minute.ToString("00") + ":" + now.Second.ToString("00") + "." + now.Millisecond.ToString("000") + "     ";
 			// OpenCanLogFile must have succeeded first, or m_writerCAN is null.
 			m_writerCAN.WriteLine(column1 + strRow);
 		}
@@ -1178,6 +1225,77 @@ namespace MyKManager
 				m_backGroundType = 1;
 				backgroundWorkerFirst.RunWorkerAsync(1);
 			}
+		}
+
+		private void treeViewDir_DragEnter(object sender, DragEventArgs e)
+		{
+			if (e.Data.GetDataPresent(DataFormats.FileDrop))
+				e.Effect = DragDropEffects.Copy;
+			else
+				e.Effect = DragDropEffects.None;
+		}
+
+		/// <summary>
+		/// background work, type 1: upload the dropped files and directories into m_MyKDirName
+		/// </summary>
+		private void backgroundWorkerFirst_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+		{
+			if (m_backGroundType != 1)
+				return;
+
+			m_globalSize = 0;
+			m_valueProgressBar = 0;
+			foreach (string pathPC in m_MyFiles)
+			{
+				if (Directory.Exists(pathPC))
+					m_globalSize += CalculateDirSpace(pathPC);
+				else
+					m_globalSize += new FileInfo(pathPC).Length;
+			}
+
+			long sentSize = 0;
+			foreach (string pathPC in m_MyFiles)
+			{
+				sentSize = UploadToMyK(pathPC, m_MyKDirName, sentSize);
+			}
+		}
+
+		/// <summary>
+		/// upload a file, or a directory with all its content, into a MyK directory
+		/// </summary>
+		/// <returns>bytes sent so far</returns>
+		private long UploadToMyK(string pathPC, string dirMyK, long sentSize)
+		{
+			string pathMyK = dirMyK + "/" + Path.GetFileName(pathPC);
+			if (Directory.Exists(pathPC))
+			{
+				m_MykLib.MyK_MakeDirectory(pathMyK);
+				foreach (string entryPC in Directory.GetFileSystemEntries(pathPC))
+				{
+					sentSize = UploadToMyK(entryPC, pathMyK, sentSize);
+				}
+				return sentSize;
+			}
+
+			m_MykLib.MyK_WriteFile(pathPC, pathMyK);
+			sentSize += new FileInfo(pathPC).Length;
+			if (m_globalSize > 0)
+				m_valueProgressBar = (int)(sentSize * 100 / m_globalSize);
+			backgroundWorkerFirst.ReportProgress(m_valueProgressBar);
+			return sentSize;
+		}
+
+		private void backgroundWorkerFirst_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
+		{
+			toolStripProgressGlobal.Value = m_valueProgressBar;
+		}
+
+		private void backgroundWorkerFirst_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+		{
+			toolStripProgressGlobal.Visible = false;
+			if (e.Error != null)
+				MessageBox.Show(e.Error.Message.ToString());
+			LoadMyKStructure();
 		}
 	}
 }

@@ -364,10 +364,9 @@ namespace MyKManager
             // Resize TreeView and Log Control
             try
             {
-                // ActiveForm is null when another application has focus. The resulting exception
-                // is swallowed and the layout is left unchanged.
-                tabControlMain.Width = ActiveForm.Width - 200;
-                tabControlMain.Height = ActiveForm.Height - 170;
+                // Sized from this form, whether or not it is the active one.
+                tabControlMain.Width = this.Width - 200;
+                tabControlMain.Height = this.Height - 170;
                 treeViewDir.Width = tabControlMain.Width - 8;
                 treeViewDir.Height = tabControlMain.Height - 26;
                 dataGridViewLog.Width = tabControlMain.Width - 12;
@@ -398,9 +397,8 @@ namespace MyKManager
         {
             System.Diagnostics.Process myProcess = new System.Diagnostics.Process();
             myProcess.EnableRaisingEvents = false;
-            // The manual is opened through the shell by relative file name, so it is resolved
-            // against the current directory.
-            myProcess.StartInfo.FileName = "MyKManagerManual.Pdf";
+            // The manual is opened through the shell from the program's folder.
+            myProcess.StartInfo.FileName = Path.Combine(m_WorkDirectory, "MyKManagerManual.Pdf");
             myProcess.StartInfo.Arguments = "";
             myProcess.Start();
         }
@@ -716,6 +714,23 @@ namespace MyKManager
             m_FileManagerIsRunning = false;
         }
 
+        /// <summary>
+        /// Bytes of all the FILE nodes below a node
+        /// </summary>
+        private long CalculateNodeSize(TreeNode node)
+        {
+            long nodeSize = 0;
+            foreach (TreeNode childNode in node.Nodes)
+            {
+                if (((MyNodeAttribute)childNode.Tag).Type == "FILE")
+                {
+                    nodeSize += ((MyNodeAttribute)childNode.Tag).Size;
+                }
+                nodeSize += CalculateNodeSize(childNode);
+            }
+            return nodeSize;
+        }
+
         private void LoadDirStructure(Int32 typeRoot)
         {
             string searchKey = string.Empty;
@@ -760,14 +775,13 @@ namespace MyKManager
 
                 if (typeRoot == 0)
                 { 
-                    // The free size comes in KB and is multiplied in uint arithmetic, for example
-                    // 2000 KB gives 2,048,000 bytes. Values of 4,194,304 KB or more wrap around in
-                    // the default unchecked context.
-                    rootNode.ToolTipText = "Disk 0:  " + (m_Disk0FreeKBytes * 1024).ToString("#,###") + " free byte";
+                    // The free size comes in KB and is multiplied in ulong arithmetic, for example
+                    // 2000 KB gives 2,048,000 bytes, so 4,194,304 KB or more do not wrap around.
+                    rootNode.ToolTipText = "Disk 0:  " + ((ulong)m_Disk0FreeKBytes * 1024).ToString("#,###") + " free byte";
                 }
                 else
                 {
-                    rootNode.ToolTipText = "Disk 1:  " + (m_Disk1FreeKBytes * 1024).ToString("#,###") + " free byte";
+                    rootNode.ToolTipText = "Disk 1:  " + ((ulong)m_Disk1FreeKBytes * 1024).ToString("#,###") + " free byte";
                 }
                 myNode.Type = "DIR";
                 myNode.Size = 0;
