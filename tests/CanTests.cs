@@ -66,11 +66,7 @@ namespace MyKManager.Tests
                 Assert.Empty(Grid(form).Rows);
                 TestDevice.Click(form, "btnStartStop_Click");
                 Assert.Equal("Start Monitor", TestDevice.Get<Button>(form, "btnStartStop").Text);
-                MyKLibrary library = TestDevice.Get<MyKLibrary>(form, "m_MykLib");
-                library.MyK_CAN_TxMessage(1, 5, 0x5501, 0);
-                UInt32 byteRead = 99;
-                library.MyK_CAN_RxMessage(ref byteRead, new byte[1024]);
-                Assert.Equal(0u, byteRead);
+                Assert.Equal(0u, TestDevice.BytesAnsweredOnTheBus(form));
             }
         }
 

@@ -38,12 +38,7 @@ namespace MyKManager.Tests
                 TestDevice.Click(form, "btnStartStop_Click");
                 TestDevice.Click(form, "exitToolStripMenuItem_Click");
                 Assert.True(form.IsDisposed);
-                // in config mode the device puts no frame on the bus
-                MyKLibrary library = TestDevice.Get<MyKLibrary>(form, "m_MykLib");
-                library.MyK_CAN_TxMessage(1, 5, 0x2000, 0);
-                UInt32 byteRead = 99;
-                library.MyK_CAN_RxMessage(ref byteRead, new byte[1024]);
-                Assert.Equal(0u, byteRead);
+                Assert.Equal(0u, TestDevice.BytesAnsweredOnTheBus(form));
             }
         }
 

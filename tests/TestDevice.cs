@@ -41,6 +41,18 @@ namespace MyKManager.Tests
             return form;
         }
 
+        /// <summary>
+        /// Bytes that come back from the bus for an SDO read: none in config mode
+        /// </summary>
+        public static UInt32 BytesAnsweredOnTheBus(frmFirst form)
+        {
+            MyKLibrary library = Get<MyKLibrary>(form, "m_MykLib");
+            library.MyK_CAN_TxMessage(1, 5, 0x2000, 0);
+            UInt32 byteRead = 99;
+            library.MyK_CAN_RxMessage(ref byteRead, new byte[1024]);
+            return byteRead;
+        }
+
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("MYK_DEVICE", null);
