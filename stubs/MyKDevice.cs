@@ -78,8 +78,9 @@ namespace MyKManager
 
         public bool OpenDirectory(string pathMyK)
         {
-            if (!Directory.Exists(LocalPath(pathMyK))) return false;
-            m_Listing = new DirectoryInfo(LocalPath(pathMyK)).GetFileSystemInfos();
+            DirectoryInfo directory = new DirectoryInfo(LocalPath(pathMyK));
+            if (!directory.Exists) return false;
+            m_Listing = directory.GetFileSystemInfos();
             m_ListingPosition = 0;
             return true;
         }
@@ -105,8 +106,9 @@ namespace MyKManager
 
         public void Remove(string pathMyK)
         {
-            if (Directory.Exists(LocalPath(pathMyK))) Directory.Delete(LocalPath(pathMyK), true);
-            else if (File.Exists(LocalPath(pathMyK))) File.Delete(LocalPath(pathMyK));
+            string localPath = LocalPath(pathMyK);
+            if (Directory.Exists(localPath)) Directory.Delete(localPath, true);
+            else if (File.Exists(localPath)) File.Delete(localPath);
         }
 
         public void MakeDirectory(string pathMyK)

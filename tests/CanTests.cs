@@ -37,6 +37,19 @@ namespace MyKManager.Tests
             TestDevice.Call(form, "DecodeRecordCan", record);
         }
 
+        /// <summary>
+        /// Writes a value with the Write group, reads it back with Read and decodes what the bus answered
+        /// </summary>
+        private static void WriteAndReadBack(frmFirst form, string nodeID, string value, int bytesIndex)
+        {
+            SetText(form, "textNodeID", nodeID);
+            SetText(form, "textBoxValue", value);
+            TestDevice.Get<ComboBox>(form, "comboBytes").SelectedIndex = bytesIndex;
+            TestDevice.Click(form, "buttonWrite_Click");
+            TestDevice.Click(form, "buttonSend_Click");
+            TestDevice.Call(form, "timerCAN_Tick", form, EventArgs.Empty);
+        }
+
         [Fact]
         public void MonitorShowsAWriteAndItsReadBackThenStopReturnsToConfigMode()
         {
@@ -44,13 +57,8 @@ namespace MyKManager.Tests
             {
                 frmFirst form = TestDevice.Connected(true);
                 TestDevice.Click(form, "btnStartStop_Click");
-                SetText(form, "textNodeID", "5");
                 SetText(form, "textAddress", "0100");
-                SetText(form, "textBoxValue", "1234");
-                TestDevice.Get<ComboBox>(form, "comboBytes").SelectedIndex = 1;
-                TestDevice.Click(form, "buttonWrite_Click");
-                TestDevice.Click(form, "buttonSend_Click");
-                TestDevice.Call(form, "timerCAN_Tick", form, EventArgs.Empty);
+                WriteAndReadBack(form, "5", "1234", 1);
 
                 Assert.Equal(new[] { "VALUE", "DOWNLOAD ACK.", "UPLOAD REQ.", "VALUE" }, Enumerable.Range(0, 4).Select(row => Cell(form, row, 13)));
                 Assert.Equal("5501 00", Cell(form, 3, 6));
@@ -83,12 +91,7 @@ namespace MyKManager.Tests
                 Assert.Equal("01 20 1A", TestDevice.Get<Label>(form, "labelIndex1").Text + " " + TestDevice.Get<Label>(form, "labelIndex2").Text + " " + TestDevice.Get<Label>(form, "labelIndex3").Text);
 
                 TestDevice.Click(form, "btnStartStop_Click");
-                SetText(form, "textNodeID", "7");
-                SetText(form, "textBoxValue", "0x2A");
-                TestDevice.Get<ComboBox>(form, "comboBytes").SelectedIndex = 0;
-                TestDevice.Click(form, "buttonWrite_Click");
-                TestDevice.Click(form, "buttonSend_Click");
-                TestDevice.Call(form, "timerCAN_Tick", form, EventArgs.Empty);
+                WriteAndReadBack(form, "7", "0x2A", 0);
                 Assert.Equal("2001 1A", Cell(form, 3, 6));
                 Assert.Equal("42  (hex 002A)", TestDevice.Get<Label>(form, "labelValRead").Text);
             }
