@@ -458,11 +458,12 @@ namespace MyKManager
 					return;
 			}
 
-			// filter only requests from a node
-			if ((m_SourceNode > 0) && (item11 != String.Empty) && (((m_SourceNode - 1) != System.Convert.ToInt32(item11))))
+			// filter only requests from a node; "MASTER" is no node number, so it never matches a node
+			int iNode;
+			if ((m_SourceNode > 0) && (item11 != String.Empty) && (!Int32.TryParse(item11, out iNode) || ((m_SourceNode - 1) != iNode)))
 				return;
 
-			if ((m_DestNode > 0) && (item12 != String.Empty) && (((m_DestNode - 1) != System.Convert.ToInt32(item12))))
+			if ((m_DestNode > 0) && (item12 != String.Empty) && (!Int32.TryParse(item12, out iNode) || ((m_DestNode - 1) != iNode)))
 				return;
 
 			// OUTPUT: DATA GRID
@@ -1070,16 +1071,18 @@ namespace MyKManager
 		{
 			try
 			{
-				// false truncates any existing file. If the constructor throws, m_writerCAN keeps
-				// its previous value.
+				// false truncates any existing file. If the constructor throws, the previous
+				// writer is closed and dropped, and the user is told why.
 				m_writerCAN = new StreamWriter(strFilename, false);
 			}
-			catch
+			catch (System.Exception ex)
 			{
 				if (m_writerCAN != null)
 				{
 					m_writerCAN.Close();
+					m_writerCAN = null;
 				}
+				MessageBox.Show(ex.Message.ToString());
 			}
 		}
 

@@ -250,10 +250,14 @@ namespace MyKManager
             dInfo = new DirectoryInfo(m_MyKLogPath);
             if (!dInfo.Exists)
             {
-                dInfo.Create();
+                try
+                {
+                    dInfo.Create();
+                }
+                catch { }
             }
-            // The folder is checked again after Create. If it still does not exist, logs go to the
-            // Documents folder itself.
+            // The folder is checked again after Create. If it still does not exist, for example
+            // because Create threw, logs go to the Documents folder itself.
             dInfo = new DirectoryInfo(m_MyKLogPath);
             if (!dInfo.Exists)
             { 
@@ -474,8 +478,11 @@ namespace MyKManager
             {
                 // Collapse all node and expand the root node
                 treeViewDir.CollapseAll();
-                treeViewDir.Nodes["ROOT_0"].Expand();
-                // ROOT_1 is missing when disk 1 could not be opened.
+                // ROOT_0 or ROOT_1 is missing when its disk could not be opened.
+                if (treeViewDir.Nodes["ROOT_0"] != null)
+                {
+                    treeViewDir.Nodes["ROOT_0"].Expand();
+                }
                 if (treeViewDir.Nodes["ROOT_1"] != null)
                 {
                     treeViewDir.Nodes["ROOT_1"].Expand();
@@ -551,6 +558,7 @@ namespace MyKManager
                     m_MykLib.MyK_CANSettings(NodeID, Baudrate);
                 }
             }
+            settingsWindow.Dispose();
         }
         #endregion MyK functions
 
@@ -765,7 +773,7 @@ namespace MyKManager
                 MyNodeAttribute attribNode;
                 accessState = m_MykLib.MyK_OpenDirectory(searchKey);
                 // When the disk cannot be opened, no root node is added, so that disk is missing
-                // from the tree. For this reason callers look up ROOT_1 only after a null check.
+                // from the tree. For this reason callers look up ROOT_0 and ROOT_1 only after a null check.
                 if (accessState != 1) return;
 
                 // Add root node
@@ -912,7 +920,7 @@ namespace MyKManager
                                             attribNode.Type = "FILE";
                                             attribNode.Size = pSize;
                                             childNode.Tag = attribNode;
-                                            MessageBox.Show("File or Directory: " + ((MyNodeAttribute)childNode.Tag).Path + "/" + dirPath + " - Error file type = " + pFlags.ToString());
+                                            MessageBox.Show("File or Directory: " + ((MyNodeAttribute)childNode.Tag).Path + " - Error file type = " + pFlags.ToString());
                                          }
                                     } while (dirPath != string.Empty);
                                 }

@@ -159,6 +159,8 @@ namespace MyKManager.Tests
             Decode(form, 0x4281, "40 00 20 01");     // 1 -> 5
             Decode(form, 0x4283, "40 00 20 01");     // 3 -> 5
             Decode(form, 0x4303, "40 00 20 01");     // 3 -> 6
+            Decode(form, 0x605, "40 00 20 01");      // master -> 5
+            Decode(form, 0x583, "60 00 20 01");      // 3 -> master
             Assert.Equal(new[] { "00004283" }, Grid(form).Rows.Cast<DataGridViewRow>().Select(row => (string)row.Cells[1].Value));
         }
 
