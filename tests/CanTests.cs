@@ -47,7 +47,7 @@ namespace MyKManager.Tests
             TestDevice.Get<ComboBox>(form, "comboBytes").SelectedIndex = bytesIndex;
             TestDevice.Click(form, "buttonWrite_Click");
             TestDevice.Click(form, "buttonSend_Click");
-            TestDevice.Call(form, "timerCAN_Tick", form, EventArgs.Empty);
+            TestDevice.Click(form, "timerCAN_Tick");
         }
 
         [Fact]
@@ -66,7 +66,7 @@ namespace MyKManager.Tests
 
                 SetText(form, "textAddress", "0300");
                 TestDevice.Click(form, "buttonSend_Click");
-                TestDevice.Call(form, "timerCAN_Tick", form, EventArgs.Empty);
+                TestDevice.Click(form, "timerCAN_Tick");
                 Assert.Equal("ERROR", Cell(form, 5, 13));
                 Assert.Equal("Bad multiplexor", Cell(form, 5, 11));
 

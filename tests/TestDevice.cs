@@ -36,8 +36,8 @@ namespace MyKManager.Tests
         public static frmFirst Connected(bool isExpertMode = false)
         {
             frmFirst form = new frmFirst(isExpertMode);
-            Call(form, "btnFind_Click", form, EventArgs.Empty);
-            Call(form, "btnOpen_Click", form, EventArgs.Empty);
+            Click(form, "btnFind_Click");
+            Click(form, "btnOpen_Click");
             return form;
         }
 
