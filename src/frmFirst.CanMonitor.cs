@@ -292,7 +292,7 @@ namespace MyKManager
 						sTemp += byteArrayRecord[indice + 13].ToString("X2");
 					}
 					item8 = "DOWN. LEN";
-					item6 = "CSDO:  DOWN. LEN = "+System.Convert.ToInt32(sTemp,16).ToString();;
+					item6 = "CSDO:  DOWN. LEN = "+System.Convert.ToInt32(sTemp,16).ToString();
 				}
 				else if ((spec & 0xF3) == 0x40)
 				{
@@ -313,13 +313,13 @@ namespace MyKManager
 				{
 					item13 = "SSDO: client " + ((cobSymbolic & 0x3F80) / 128).ToString() + " <- server " + (cobSymbolic & 0x7F).ToString();
 					item12 = ((cobSymbolic & 0x3F80) / 128).ToString("  000");
-					item11 = (cobSymbolic & 0x7F).ToString("  000");;
+					item11 = (cobSymbolic & 0x7F).ToString("  000");
 				}
 				else
 				{
 					item13 = "SSDO: master      <- server " + (cobSymbolic - 0x580).ToString();
 					item12 = "MASTER";
-					item11 = (cobSymbolic-0x580).ToString(); ;
+					item11 = (cobSymbolic-0x580).ToString();
 				}
 
 				if ((spec) == 0x80)
@@ -357,9 +357,7 @@ namespace MyKManager
 					// inserto controllo per vedere se quanto richiesto da me in lettura
 					if ((m_ReadReqFlag) && (((cobSymbolic & 0x3f80) / 128) == m_MykLib.ClientPC_NodeID) && (((cobSymbolic & 0x7F)) == m_ReadServerNodeID) && (indexAddress == m_ReadAddress) && (subIndexAddress == m_ReadSubAddress))
 					{
-						UInt32 sVal = 0;
-                        sVal = System.Convert.ToUInt32(item5, 16);
-                        labelValRead.Text = sVal.ToString() + "  (hex " + sVal.ToString("X4") + ")";
+						labelValRead.Text = value.ToString() + "  (hex " + value.ToString("X4") + ")";
 						m_ReadReqFlag = false;
 					}
 				}
@@ -372,7 +370,7 @@ namespace MyKManager
 						sTemp += byteArrayRecord[indice + 13].ToString("X2");
 					}
 					item8 = "UPLOAD LEN";
-					item6 = "SSDO:  UPLOAD LEN = " + System.Convert.ToInt32(sTemp, 16).ToString(); ;
+					item6 = "SSDO:  UPLOAD LEN = " + System.Convert.ToInt32(sTemp, 16).ToString();
 				}
 				else if ((spec & 0xF3) == 0x60)
 				{
@@ -720,7 +718,7 @@ namespace MyKManager
 			}
 			catch (System.Exception e)
 			{
-				MessageBox.Show(e.Message.ToString());
+				MessageBox.Show(e.Message);
 			}
 		}
 
@@ -888,7 +886,7 @@ namespace MyKManager
 			}
 			catch (System.Exception ex)
 			{
-				MessageBox.Show(ex.Message.ToString());
+				MessageBox.Show(ex.Message);
 			}
 		}
 		
@@ -1082,7 +1080,7 @@ namespace MyKManager
 					m_writerCAN.Close();
 					m_writerCAN = null;
 				}
-				MessageBox.Show(ex.Message.ToString());
+				MessageBox.Show(ex.Message);
 			}
 		}
 
@@ -1297,7 +1295,7 @@ namespace MyKManager
 		{
 			toolStripProgressGlobal.Visible = false;
 			if (e.Error != null)
-				MessageBox.Show(e.Error.Message.ToString());
+				MessageBox.Show(e.Error.Message);
 			LoadMyKStructure();
 		}
 	}

@@ -935,7 +935,7 @@ namespace MyKManager
             }
             catch (System.Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
         #endregion MyK Structure Functions
