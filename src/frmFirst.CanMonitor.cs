@@ -70,18 +70,18 @@ namespace MyKManager
 
 			string sTemp = String.Empty;
 			int indice = 0;
-			int ddlc = 0;
+			int milliseconds = 0;
 			double dValue;
 
-			// COB_ID
+			// TIME
 			for (indice = 0; indice < 4; indice++)
 			{
 				// Bytes 0..3 are read big-endian as a millisecond count; for example 00 00 30 39
 				// gives 12345, shown as "12.345" seconds.
 				item1 += byteArrayRecord[indice].ToString("X2");
 			}
-			ddlc = System.Convert.ToInt32(item1, 16);
-			dValue = ddlc;
+			milliseconds = System.Convert.ToInt32(item1, 16);
+			dValue = milliseconds;
 			// calcola il valore in secondi
 			item1 = (dValue / 1000).ToString("0.000");
 
