@@ -706,7 +706,7 @@ namespace MyKManager
 					// In Modbus mode the typed 16-bit register is split across index and subindex.
 					// For example, register 0x1234 becomes index 0x5512 and subindex 0x34.
 					localQuotient = Math.DivRem(m_ReadAddress, 256, out localRemainder);
-					m_ReadAddress = (ushort)((System.Convert.ToByte("55", 16) * 256) + localQuotient);
+					m_ReadAddress = (ushort)((0x55 * 256) + localQuotient);
 					m_ReadSubAddress = (byte)localRemainder;
 				}
 
@@ -861,7 +861,7 @@ namespace MyKManager
 				{
 					// se modbus devo scomporre indirizzo e formattare con 0x55
 					localQuotient = Math.DivRem(m_ReadAddress, 256, out localRemainder);
-					m_ReadAddress = (ushort)((System.Convert.ToByte("55", 16) * 256) + localQuotient);
+					m_ReadAddress = (ushort)((0x55 * 256) + localQuotient);
 					m_ReadSubAddress = (byte)localRemainder;
 				}
 
